@@ -32,7 +32,7 @@ namespace PS3.PROXi.GUI
 				{
 					// The mods.xml path gets a short entry without the URL; it is the same path
 					// deleted when the form closes.
-					bool flag2 = extraText == Application.StartupPath + @"mods.xml";
+					bool flag2 = extraText == Application.StartupPath + @"\mods.xml";
 					if (flag2)
 					{
 						// Entries are inserted at index 0, so the newest entry is always first.
@@ -279,10 +279,10 @@ namespace PS3.PROXi.GUI
 		private void Form1_Closing(object sender, CancelEventArgs e)
 		{
 			this.savecfg();
-			bool flag = File.Exists(Application.StartupPath + @"mods.xml");
+			bool flag = File.Exists(Application.StartupPath + @"\mods.xml");
 			if (flag)
 			{
-				FileInfo fileInfo = new FileInfo(Application.StartupPath + @"mods.xml");
+				FileInfo fileInfo = new FileInfo(Application.StartupPath + @"\mods.xml");
 				fileInfo.Delete();
 			}
 		}
@@ -290,6 +290,7 @@ namespace PS3.PROXi.GUI
 		private void byModuleListLoad_Load(object sender, EventArgs e)
 		{
 			this.doubleclicComment.Start();
+			this.timeChangeText.Start();
 			// Log is handed to HttpListener as a callback, and this lets it update Logs and the
 			// counters without Invoke if it runs off the UI thread.
 			Control.CheckForIllegalCrossThreadCalls = false;
@@ -308,10 +309,10 @@ namespace PS3.PROXi.GUI
 			{
 				this.BtnStart_Click(sender, e);
 			}
-			bool flag = !File.Exists(Application.StartupPath + @"Client.bin");
+			bool flag = !File.Exists(Application.StartupPath + @"\Client.bin");
 			if (!flag)
 			{
-				this.dataSetpart.ReadXml(Application.StartupPath + @"Client.bin");
+				this.dataSetpart.ReadXml(Application.StartupPath + @"\Client.bin");
 				for (int i = 0; i < this.dataSetpart.Tables[0].Rows.Count; i++)
 				{
 					UserControl1 control = new UserControl1();
@@ -941,7 +942,6 @@ namespace PS3.PROXi.GUI
 		{
 			// Disabled on its first tick, so this runs once, about 50 ms after the timer starts.
 			this.Firstlaunch.Enabled = false;
-			this.txtip.Text = "Votre IP";
 			try
 			{
 				this.txtport.Text = File.ReadAllText("yoPORT-Here(999)");

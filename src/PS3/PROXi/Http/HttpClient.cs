@@ -301,7 +301,7 @@ namespace PS3.PROXi.Http
                                     }
                                     if (!filtered)
                                     {
-                                        File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + @"\list\redirectlog.txt", requestUrl + System.Environment.NewLine);
+                                        File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirectlog.txt", requestUrl + System.Environment.NewLine);
                                     }
                                     try
                                     {
@@ -401,6 +401,21 @@ namespace PS3.PROXi.Http
 
             if (!found)
                 Headers.Add(Name, Value);
+        }
+
+        /// <summary>
+        /// Builds the request sent to the destination server: the request line, the received
+        /// headers, the blank line and, for POST, the body.
+        /// </summary>
+        private string BuildRequestHeaders()
+        {
+            string Ret = ReqVerb + " " + RequestedPath + " " + ReqProtocolVer + "\r\n";
+            foreach (string Name in Headers.Keys)
+                Ret += Name + ": " + Headers[Name] + "\r\n";
+            Ret += "\r\n";
+            if (reqBody != null)
+                Ret += reqBody;
+            return Ret;
         }
 
         private void Bollocks()
