@@ -78,6 +78,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AutoloadLeavesTheListenerRunning()
+        {
+            Settings.Default.port = port.ToString();
+            Settings.Default.autoload = true;
+            Settings.Default.Save();
+            form.Show();
+            Assert.True(Pump(() => !Get<Timer>("Firstlaunch").Enabled));
+            using (TcpClient client = new TcpClient())
+                client.Connect(IPAddress.Loopback, port);
+        }
+
+        [Fact]
         public void PortFileThatIsNotANumberThrowsBeforeListening()
         {
             File.WriteAllText("yoPORT-Here(999)", "port");
@@ -120,6 +132,21 @@ namespace Program.Tests
             Assert.Equal("2", Get<Label>("lblnotprocess").Text);
             Assert.Equal("1", Get<Label>("lblprocess").Text);
             Assert.Equal("Processed : 2  Not Processed : 1", Get<NotifyIcon>("notifyIcon").Text);
+        }
+
+        [Fact]
+        public void CopyUrlTakesTheUrlOfTheSelectedEntry()
+        {
+            form.Show();
+            Call("Log", "http://host/a.txt", "");
+            Call("Log", "http://host/b.txt", "/local/b.txt");
+            ListBox logs = Get<ListBox>("Logs");
+            logs.SelectedIndex = 1;
+            Call("btnCopie_Click");
+            Assert.Equal("http://host/a.txt", Clipboard.GetText());
+            logs.SelectedIndex = 0;
+            Call("btnCopie_Click");
+            Assert.Equal("http://host/b.txt", Clipboard.GetText());
         }
 
         [Fact]

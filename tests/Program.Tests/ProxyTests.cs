@@ -28,7 +28,6 @@ namespace Program.Tests
         {
             Directory.CreateDirectory(local);
             Environment.CurrentDirectory = local;
-            File.WriteAllText(Base + "XML/Index.xml", local + "/");
             File.WriteAllText(Base + "List/redirect.txt", "*.ext\ngame.bin\n");
             File.WriteAllText(Base + "List/filter.txt", "skip\n");
             foreach (string log in new[] { "List/downloadlog.txt", "List/redirectlog.txt" })
@@ -150,11 +149,12 @@ namespace Program.Tests
         [Fact]
         public void ListedFileIsAnsweredFromItsLocalCopy()
         {
-            // The code upper-cases the folder and the extension of the copy, and lower-cases the
-            // extension in the second path that it checks.
-            Directory.CreateDirectory(local + "/DIR");
-            File.WriteAllText(local + "/DIR/game.EXT", "local bytes");
-            File.WriteAllText(local + "/DIR/" + StringTable.GetString(1850234675) + "game.ext" + StringTable.GetString(1850234674), "");
+            // The shipped Index.xml names ./files/ of the current folder. The code upper-cases the
+            // folder and the extension of the copy, and lower-cases the extension in the second
+            // path that it checks.
+            Directory.CreateDirectory(local + "/files/DIR");
+            File.WriteAllText(local + "/files/DIR/game.EXT", "local bytes");
+            File.WriteAllText(local + "/files/DIR/" + StringTable.GetString(1850234675) + "game.ext" + StringTable.GetString(1850234674), "");
             string answer = Get("/dir/game.ext");
             Assert.StartsWith("HTTP/1.1 200", answer);
             Assert.EndsWith("\r\n\r\nlocal bytes", answer);

@@ -169,10 +169,8 @@ namespace PS3.PROXi.GUI
 			{
 				return;
 			}
-			string text = this.Logs.SelectedItem.ToString().Split(new char[]
-			{
-				' '
-			})[3];
+			string Item = this.Logs.SelectedItem.ToString();
+			string text = Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0];
 			System.Windows.Forms.Clipboard.SetText(text);
 		}
 
@@ -201,8 +199,8 @@ namespace PS3.PROXi.GUI
 
 		private void EXPORT_CSV_Click(object sender, EventArgs e)
 		{
-			// checkBox2 (exporttime) writes whole lines. When unchecked, only the fourth
-			// space-separated token of each line is written.
+			// checkBox2 (exporttime) writes whole lines. When unchecked, only the URL of each line
+			// is written: the text after its last "] ", up to the first space.
 			bool flag = !this.checkBox2.Checked;
 			if (flag)
 			{
@@ -227,11 +225,7 @@ namespace PS3.PROXi.GUI
 							for (int i = 0; i < this.Logs.Items.Count; i++)
 							{
 								string Item = Convert.ToString(this.Logs.Items[i]);
-								string[] array = Item.Split(new char[]
-								{
-									' '
-								});
-								streamWriter2.WriteLine(array[3]);
+								streamWriter2.WriteLine(Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0]);
 							}
 							streamWriter2.Close();
 						}
@@ -842,10 +836,8 @@ namespace PS3.PROXi.GUI
 			{
 				try
 				{
-					string text = this.Logs.SelectedItem.ToString().Split(new char[]
-					{
-						' '
-					})[3];
+					string Item = this.Logs.SelectedItem.ToString();
+					string text = Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0];
 					Process.Start(text);
 				}
 				catch (Exception ex)
@@ -951,9 +943,12 @@ namespace PS3.PROXi.GUI
 				this.txtport.Text = "80";
 			}
 			this.btnSave_Click(sender, e);
-			// BtnStart_Click toggles, so if autoload already started the listener in Load, this
-			// call stops it.
-			this.BtnStart_Click(sender, e);
+			// BtnStart_Click toggles, so it is called only when autoload has not already started
+			// the listener in Load.
+			if (Form1.httpListener == null)
+			{
+				this.BtnStart_Click(sender, e);
+			}
 			this.Hide();
 		}
 
