@@ -26,6 +26,8 @@ namespace Program.Tests
             File.WriteAllText("yoPORT-Here(999)", port.ToString());
             Settings.Default.ip = "127.0.0.1";
             Settings.Default.autoload = false;
+            Settings.Default.processed = 0L;
+            Settings.Default.notprossed = 0L;
             Settings.Default.Save();
             File.Delete(Application.StartupPath + @"\Client.bin");
         }
@@ -131,7 +133,7 @@ namespace Program.Tests
             Call("undatetimer_Tick");
             Assert.Equal("2", Get<Label>("lblnotprocess").Text);
             Assert.Equal("1", Get<Label>("lblprocess").Text);
-            Assert.Equal("Processed : 2  Not Processed : 1", Get<NotifyIcon>("notifyIcon").Text);
+            Assert.Equal("Processed : 1  Not Processed : 2", Get<NotifyIcon>("notifyIcon").Text);
         }
 
         [Fact]
@@ -208,6 +210,9 @@ namespace Program.Tests
             DataTable read = Get<DataSet>("dataSetpart").Tables[0];
             Assert.Equal(2, read.Rows.Count);
             Assert.Equal("b.patch", read.Rows[1]["patchCp"]);
+            Panel panel = (Panel)typeof(Form1).GetField("panel4").GetValue(null);
+            Assert.Equal(2, panel.Controls.Count);
+            Assert.Equal("b.patch", ((PS3.ProxyServer.GUI.UserControl1)panel.Controls[1]).textBox2.Text);
         }
 
         [Fact]

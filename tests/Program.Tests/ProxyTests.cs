@@ -98,13 +98,16 @@ namespace Program.Tests
             });
         }
 
+        /// <summary>Sends the request through the proxy and reads the answer; the proxy must then close.</summary>
         private string Send(string request)
         {
             using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
             {
                 s.Connect(IPAddress.Loopback, proxyPort);
                 s.Send(Encoding.ASCII.GetBytes(request));
-                return ReadMessage(s);
+                string answer = ReadMessage(s);
+                Assert.Equal(0, s.Receive(new byte[1]));
+                return answer;
             }
         }
 
@@ -161,6 +164,8 @@ namespace Program.Tests
             Assert.Equal(Url("/dir/game.ext"), logged[0][0]);
             Assert.Equal("local bytes", File.ReadAllText(logged[0][1]));
             Assert.False(File.Exists(Base + "List/redirectlog.txt"));
+            File.WriteAllText(local + "/files/DIR/other.EXT", "no second file");
+            Assert.Equal("", Get("/dir/other.ext"));
         }
 
         [Fact]

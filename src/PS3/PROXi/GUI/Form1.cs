@@ -108,13 +108,14 @@ namespace PS3.PROXi.GUI
 		}
 
 		/// <summary>
-		/// Only the stored totals are zeroed. The session counters keep their values, so the labels
-		/// show those rather than zero.
+		/// Zeroes the stored totals and the counters that the labels show.
 		/// </summary>
 		private void btnCleanLogs_Click(object sender, EventArgs e)
 		{
 			Properties.Settings.Default.processed = 0L;
 			Properties.Settings.Default.notprossed = 0L;
+			this.notreplaced = 0L;
+			this.replaced = 0L;
 			this.lblnotprocess.Text = this.notreplaced.ToString();
 			this.lblprocess.Text = this.replaced.ToString();
 			Properties.Settings.Default.Save();
@@ -294,6 +295,8 @@ namespace PS3.PROXi.GUI
 			this.txtport.Text = Properties.Settings.Default.port;
 			this.lblnotprocess.Text = Properties.Settings.Default.processed.ToString();
 			this.lblprocess.Text = Properties.Settings.Default.notprossed.ToString();
+			this.notreplaced = Properties.Settings.Default.processed;
+			this.replaced = Properties.Settings.Default.notprossed;
 			this.chkload.Checked = Properties.Settings.Default.autoload;
 			this.checkBox2.Checked = Properties.Settings.Default.exporttime;
 			// Autoload starts the listener before Client.bin is read, so a bad address or port
@@ -314,6 +317,7 @@ namespace PS3.PROXi.GUI
 					control.textBox2.Text = this.dataSetpart.Tables[0].Rows[i]["patchCp"].ToString();
 					control.Top = i * control.Height;
 					control.Left = 0;
+					Form1.panel4.Controls.Add(control);
 				}
 			}
 			else
@@ -353,6 +357,8 @@ namespace PS3.PROXi.GUI
 			this.clearLogsTSMI = new System.Windows.Forms.ToolStripMenuItem();
 			this.txtfilter = new System.Windows.Forms.TextBox();
 			this.tabPage2 = new System.Windows.Forms.TabPage();
+			this.tabPage_PATCH = new System.Windows.Forms.TabPage();
+			Form1.panel4 = new System.Windows.Forms.Panel();
 			this.settingserver = new System.Windows.Forms.GroupBox();
 			this.txtport = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
@@ -401,6 +407,7 @@ namespace PS3.PROXi.GUI
 			this.tabControl1.Controls.Add(this.tabPage_LOG);
 			this.tabControl1.Controls.Add(this.tabPage_MODULE_LOG_ALL);
 			this.tabControl1.Controls.Add(this.tabPage2);
+			this.tabControl1.Controls.Add(this.tabPage_PATCH);
 			this.tabControl1.Dock = System.Windows.Forms.DockStyle.Bottom;
 			this.tabControl1.Location = new System.Drawing.Point(0, -119);
 			this.tabControl1.Name = "tabControl1";
@@ -542,6 +549,12 @@ namespace PS3.PROXi.GUI
 			this.tabPage2.Size = new System.Drawing.Size(2, 103);
 			this.tabPage2.TabIndex = 3;
 			this.tabPage2.Text = "Configuration";
+			this.tabPage_PATCH.BackColor = System.Drawing.Color.Black;
+			this.tabPage_PATCH.Controls.Add(Form1.panel4);
+			this.tabPage_PATCH.Name = "tabPage_PATCH";
+			this.tabPage_PATCH.Text = "Patch";
+			Form1.panel4.AutoScroll = true;
+			Form1.panel4.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.settingserver.BackColor = System.Drawing.Color.Black;
 			this.settingserver.Controls.Add(this.txtport);
 			this.settingserver.Controls.Add(this.label1);
@@ -886,8 +899,7 @@ namespace PS3.PROXi.GUI
 		}
 
 		/// <summary>
-		/// Each tick overwrites the labels, including totals loaded from settings, with the session
-		/// counters, which start at zero.
+		/// Each tick shows the counters in the labels; Load starts them from the stored totals.
 		/// </summary>
 		private void undatetimer_Tick(object sender, EventArgs e)
 		{
@@ -895,7 +907,7 @@ namespace PS3.PROXi.GUI
 			this.lblprocess.Text = this.replaced.ToString();
 			// NotifyIcon.Text throws ArgumentException above 63 characters. The fixed text is 30,
 			// leaving 33 for both counts.
-			this.notifyIcon.Text = "Processed : " + this.notreplaced.ToString() + "  Not Processed : " + this.replaced.ToString();
+			this.notifyIcon.Text = "Processed : " + this.replaced.ToString() + "  Not Processed : " + this.notreplaced.ToString();
 		}
 
 		/// <summary>
@@ -1048,6 +1060,8 @@ namespace PS3.PROXi.GUI
 		private TabPage tabPage_MODULE_LOG_ALL;
 
 		private TabPage tabPage2;
+
+		private TabPage tabPage_PATCH;
 
 		private TextBox txtfilter;
 

@@ -81,7 +81,7 @@ namespace PS3.PROXi.Http
                 catch
                 {
                     this.Bollocks();
-                    return true;
+                    return false;
                 }
             }
             return false;
@@ -273,7 +273,12 @@ namespace PS3.PROXi.Http
                             }
                             catch
                             {
+                                this.Bollocks();
                             }
+                        }
+                        else
+                        {
+                            this.Bollocks();
                         }
                     }
                     else
@@ -310,6 +315,7 @@ namespace PS3.PROXi.Http
                                     }
                                     catch
                                     {
+                                        this.Bollocks();
                                     }
                                 }
                                 catch
@@ -355,6 +361,7 @@ namespace PS3.PROXi.Http
             }
             catch
             {
+                this.Bollocks();
             }
         }
 
@@ -376,7 +383,7 @@ namespace PS3.PROXi.Http
             string uri = url.Replace("http://", "");
             string firstDiv = uri.Substring(uri.IndexOf("/") + 1);
             string lastDiv = firstDiv.Substring(firstDiv.LastIndexOf("/") + 1);
-            string remnant = firstDiv.Replace(lastDiv, "").Replace("/", "\\");
+            string remnant = firstDiv.Substring(0, firstDiv.Length - lastDiv.Length).Replace("/", "\\");
             return remnant.ToUpper();
         }       
 
@@ -472,6 +479,7 @@ namespace PS3.PROXi.Http
                     {
                         this._file.FileStream.Close();
                         this.ClientSocket.EndSend(ar);
+                        this.Dispose();
                         break;
                     }
                     byte[] buffer = new byte[4096];
