@@ -16,28 +16,28 @@ namespace PS3.PROXi.Http
         private string reqProtocolVer;
         private string data;
         private LocalFile _file;
-        private string cfile;
-        private string fileredirect;
+        private string requestedPath;
+        private string requestedUrl;
         private UpdataLogMsg updataLog;
 
 
-        private string xtmlfile = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory+"\\XML\\Index.xml");
+        private string localFolder = File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory+"\\XML\\Index.xml");
 
         /// <summary>
         /// Forwards requested client url or file path.
         /// </summary>
         public string RequestedPath
         {
-            get { return cfile; }
-            set { cfile = value; }
+            get { return requestedPath; }
+            set { requestedPath = value; }
         }
         /// <summary>
         /// Returns requested client url.
         /// </summary>
         public string RequestedURL
         {
-            get { return fileredirect; }
-            set { fileredirect = value; }
+            get { return requestedUrl; }
+            set { requestedUrl = value; }
         }
 
         /// <summary>
@@ -53,8 +53,8 @@ namespace PS3.PROXi.Http
             reqProtocolVer = string.Empty;
             reqVerb = string.Empty;
             data = string.Empty;
-            cfile = null;
-            fileredirect = null;
+            requestedPath = null;
+            requestedUrl = null;
             _file = null;
             updataLog = updataLogMsg;
         }
@@ -80,7 +80,7 @@ namespace PS3.PROXi.Http
                 }
                 catch
                 {
-                    this.Bollocks();
+                    this.SendErrorReply();
                     return false;
                 }
             }
@@ -178,7 +178,7 @@ namespace PS3.PROXi.Http
                 this.Headers = GetHeaders(Data);
                 if (Headers == null || !Headers.ContainsKey("Host"))
                 {
-                    this.Bollocks();
+                    this.SendErrorReply();
                     return;
                 }
 
@@ -224,47 +224,45 @@ namespace PS3.PROXi.Http
                 {
                     string requestUrl = RequestedURL;
                     File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + @"\List\downloadlog.txt", RequestedURL + System.Environment.NewLine);
-                    string Orginalurldesport = string.Empty;
-                    string orginalfilepaths = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
-                    string RequestedURL0 = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
-                    RequestedURL0 = RequestedURL0.ToUpper();
-                    string[] lines0 = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
-                    for (int fi = 0; fi < lines0.Length; fi++)
+                    string matchedEntry = string.Empty;
+                    string fileNamePrefix = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
+                    string fileName = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
+                    fileName = fileName.ToUpper();
+                    string[] redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
+                    for (int fi = 0; fi < redirectLines.Length; fi++)
                     {
-                        String line0 = lines0[fi];
-                        if (RequestedURL0.ToUpper().Contains(line0.ToUpper().Replace("*.", "")))
+                        String line = redirectLines[fi];
+                        if (fileName.ToUpper().Contains(line.ToUpper().Replace("*.", "")))
                         {
-                            Orginalurldesport = line0.ToUpper().Replace("*.", "");
+                            matchedEntry = line.ToUpper().Replace("*.", "");
                         }
                     }
 
-                    string urllastSection = RequestedURL0.Substring(RequestedURL0.LastIndexOf(Orginalurldesport));
-                    string urloldpaths = string.Empty;
-                    orginalfilepaths = orginalfilepaths.ToUpper().Replace(urllastSection.ToUpper(), "");
-                    lines0 = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
-                    for (int fu = 0; fu < lines0.Length; fu++)
+                    string matchedTail = fileName.Substring(fileName.LastIndexOf(matchedEntry));
+                    fileNamePrefix = fileNamePrefix.ToUpper().Replace(matchedTail.ToUpper(), "");
+                    redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
+                    for (int fu = 0; fu < redirectLines.Length; fu++)
                     {
-                        String line0 = lines0[fu];
-                        if (orginalfilepaths.ToUpper().Contains(line0.ToUpper()))
+                        String line = redirectLines[fu];
+                        if (fileNamePrefix.ToUpper().Contains(line.ToUpper()))
                         {
-                            Orginalurldesport = line0.ToUpper();
+                            matchedEntry = line.ToUpper();
                         }
-                        orginalfilepaths = orginalfilepaths.ToUpper().Replace(line0.ToUpper(), "");
+                        fileNamePrefix = fileNamePrefix.ToUpper().Replace(line.ToUpper(), "");
                     }
 
-                    urloldpaths = orginalfilepaths.ToLower();
-                    orginalfilepaths = orginalfilepaths.ToLower();
-                    string baseFolder = xtmlfile;
-                    if (!xtmlfile.EndsWith(GetFilePathFromUrl(RequestedURL)))
+                    fileNamePrefix = fileNamePrefix.ToLower();
+                    string baseFolder = localFolder;
+                    if (!localFolder.EndsWith(GetFilePathFromUrl(RequestedURL)))
                     {
-                        xtmlfile += GetFilePathFromUrl(RequestedURL);
+                        localFolder += GetFilePathFromUrl(RequestedURL);
                     }
 
-                    string fullFilePath = xtmlfile + urloldpaths + Orginalurldesport;
+                    string fullFilePath = localFolder + fileNamePrefix + matchedEntry;
 
                     if (System.IO.File.Exists(fullFilePath))
                     {
-                        if (IsInsideFolder(baseFolder, fullFilePath) && System.IO.File.Exists(xtmlfile + StringTable.GetString(1850234675) + orginalfilepaths.ToLower() + Orginalurldesport.ToLower() + StringTable.GetString(1850234674)))
+                        if (IsInsideFolder(baseFolder, fullFilePath) && System.IO.File.Exists(localFolder + StringTable.GetString(1850234675) + fileNamePrefix.ToLower() + matchedEntry.ToLower() + StringTable.GetString(1850234674)))
                         {
                             try
                             {
@@ -273,32 +271,32 @@ namespace PS3.PROXi.Http
                             }
                             catch
                             {
-                                this.Bollocks();
+                                this.SendErrorReply();
                             }
                         }
                         else
                         {
-                            this.Bollocks();
+                            this.SendErrorReply();
                         }
                     }
                     else
                     {
                         bool endFlag = false;
-                        lines0 = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
-                        for (int j = 0; j < lines0.Length; j++)
+                        redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
+                        for (int j = 0; j < redirectLines.Length; j++)
                         {
-                            String line0 = lines0[j];
+                            String line = redirectLines[j];
 
-                            if (fullFilePath.ToUpper().Contains(line0.ToUpper()))
+                            if (fullFilePath.ToUpper().Contains(line.ToUpper()))
                             {
                                 endFlag = true;
                                 try
                                 {
                                     updataLog(StringTable.GetString(1850234673), string.Empty);
                                     bool filtered = false;
-                                    foreach (string orginals in File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\filter.txt"))
+                                    foreach (string filterLine in File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\filter.txt"))
                                     {
-                                        if (requestUrl.Contains(orginals))
+                                        if (requestUrl.Contains(filterLine))
                                         {
                                             filtered = true;
                                             break;
@@ -310,12 +308,12 @@ namespace PS3.PROXi.Http
                                     }
                                     try
                                     {
-                                        SendRedirectedFile(StringTable.GetString(1850234678) + Orginalurldesport);
+                                        SendRedirectedFile(StringTable.GetString(1850234678) + matchedEntry);
                                         updataLog(RequestedURL, fullFilePath);
                                     }
                                     catch
                                     {
-                                        this.Bollocks();
+                                        this.SendErrorReply();
                                     }
                                 }
                                 catch
@@ -337,7 +335,7 @@ namespace PS3.PROXi.Http
                             }
                             catch
                             {
-                                this.Bollocks();
+                                this.SendErrorReply();
                             }
                         }
                     }
@@ -355,13 +353,13 @@ namespace PS3.PROXi.Http
                     }
                     catch
                     {
-                        this.Bollocks();
+                        this.SendErrorReply();
                     }
                 }
             }
             catch
             {
-                this.Bollocks();
+                this.SendErrorReply();
             }
         }
 
@@ -425,7 +423,7 @@ namespace PS3.PROXi.Http
             return Ret;
         }
 
-        private void Bollocks()
+        private void SendErrorReply()
         {
             string Hdr = StringTable.GetString(1850234660);
             try
@@ -473,20 +471,16 @@ namespace PS3.PROXi.Http
         {
             try
             {
-                while (true)
+                if (_file.FileStream.Position >= _file.FileStream.Length)
                 {
-                    if (_file.FileStream.Position >= _file.FileStream.Length)
-                    {
-                        this._file.FileStream.Close();
-                        this.ClientSocket.EndSend(ar);
-                        this.Dispose();
-                        break;
-                    }
-                    byte[] buffer = new byte[4096];
-                    int read = _file.FileStream.Read(buffer, 0, buffer.Length);
-                    ClientSocket.BeginSend(buffer, 0, read, SocketFlags.None, new AsyncCallback(OnFileAfterSent), ClientSocket);
-                    break;
+                    this._file.FileStream.Close();
+                    this.ClientSocket.EndSend(ar);
+                    this.Dispose();
+                    return;
                 }
+                byte[] buffer = new byte[4096];
+                int read = _file.FileStream.Read(buffer, 0, buffer.Length);
+                ClientSocket.BeginSend(buffer, 0, read, SocketFlags.None, new AsyncCallback(OnFileAfterSent), ClientSocket);
             }
             catch
             {
@@ -518,16 +512,12 @@ namespace PS3.PROXi.Http
         {
             try
             {
-                while (true)
+                if (this.RemoteSocket.EndSend(ar) == -1)
                 {
-                    if (this.RemoteSocket.EndSend(ar) == -1)
-                    {
-                        this.Dispose();
-                        break;
-                    }
-                    StartRelay();
-                    break;
+                    this.Dispose();
+                    return;
                 }
+                StartRelay();
             }
             catch { Dispose(); }
         }
@@ -610,8 +600,7 @@ namespace PS3.PROXi.Http
             get { return data; }
             set
             {
-                string Val = value;
-                if (Val == null)
+                if (value == null)
                     throw new ArgumentNullException();
 
                 data = value;
@@ -633,9 +622,9 @@ namespace PS3.PROXi.Http
             set { reqProtocolVer = value; }
         }
 
-        private void SendRedirectedFile(string ourLogFile)
+        private void SendRedirectedFile(string path)
         {
-            _file = new LocalFile(ourLogFile);
+            _file = new LocalFile(path);
 
             string hdr = "HTTP/1.1 200 Not Modified\r\n";
             hdr += "Date: {0}\r\n";
