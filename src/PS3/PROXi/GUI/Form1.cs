@@ -27,13 +27,11 @@ namespace PS3.PROXi.GUI
 			{
 				// An empty extraText means the proxy served the request unchanged; any other value
 				// counts as a replacement.
-				bool flag = extraText.Length > 0;
-				if (flag)
+				if (extraText.Length > 0)
 				{
 					// The mods.xml path gets a short entry without the URL; it is the same path
 					// deleted when the form closes.
-					bool flag2 = extraText == Application.StartupPath + @"\mods.xml";
-					if (flag2)
+					if (extraText == Application.StartupPath + @"\mods.xml")
 					{
 						// Entries are inserted at index 0, so the newest entry is always first.
 						Logs.Items.Insert(0, string.Format("[{0}] [module replaced]", DateTime.Now));
@@ -152,8 +150,7 @@ namespace PS3.PROXi.GUI
 
 		private void contextMenuStrip_SHOW_Opening(object sender, CancelEventArgs e)
 		{
-			bool visible = base.Visible;
-			if (visible)
+			if (base.Visible)
 			{
 				this.ShowForme.Text = "Cacher le Wsrv";
 			}
@@ -165,8 +162,7 @@ namespace PS3.PROXi.GUI
 
 		private void btnCopie_Click(object sender, EventArgs e)
 		{
-			bool flag = this.Logs.SelectedItem == null;
-			if (flag)
+			if (this.Logs.SelectedItem == null)
 			{
 				return;
 			}
@@ -189,8 +185,7 @@ namespace PS3.PROXi.GUI
 			}
 			if (disposing)
 			{
-				bool flag = this.components != null;
-				if (flag)
+				if (this.components != null)
 				{
 					this.components.Dispose();
 				}
@@ -202,11 +197,9 @@ namespace PS3.PROXi.GUI
 		{
 			// checkBox2 (exporttime) writes whole lines. When unchecked, only the URL of each line
 			// is written: the text after its last "] ", up to the first space.
-			bool flag = !this.checkBox2.Checked;
-			if (flag)
+			if (!this.checkBox2.Checked)
 			{
-				bool flag2 = this.Logs.Items.Count == 0;
-				if (flag2)
+				if (this.Logs.Items.Count == 0)
 				{
 					MessageBox.Show("Vous n'avez pas le log.", "erreur !", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -218,8 +211,7 @@ namespace PS3.PROXi.GUI
 						saveFileDialog2.InitialDirectory = Application.StartupPath;
 						saveFileDialog2.Filter = "fichier Txt (*.txt)|*.txt";
 						saveFileDialog2.Title = "EXPORT_TXT";
-						bool flag5 = saveFileDialog2.ShowDialog() == DialogResult.OK;
-						if (flag5)
+						if (saveFileDialog2.ShowDialog() == DialogResult.OK)
 						{
 							// StreamWriter(path) overwrites an existing file.
 							StreamWriter streamWriter2 = new StreamWriter(saveFileDialog2.FileName);
@@ -233,14 +225,13 @@ namespace PS3.PROXi.GUI
 					}
 					catch (Exception ex)
 					{
-						MessageBox.Show(Convert.ToString(ex.Message));
+						MessageBox.Show(ex.Message);
 					}
 				}
 			}
 			else
 			{
-				bool flag4 = this.Logs.Items.Count == 0;
-				if (flag4)
+				if (this.Logs.Items.Count == 0)
 				{
 					MessageBox.Show("Vous n'avez pas le log.", "erreur !", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
@@ -252,8 +243,7 @@ namespace PS3.PROXi.GUI
 						saveFileDialog.InitialDirectory = Application.StartupPath;
 						saveFileDialog.Filter = "fichier Txt (*.txt)|*.txt";
 						saveFileDialog.Title = "EXPORT_TXT";
-						bool flag3 = saveFileDialog.ShowDialog() == DialogResult.OK;
-						if (flag3)
+						if (saveFileDialog.ShowDialog() == DialogResult.OK)
 						{
 							StreamWriter streamWriter = new StreamWriter(saveFileDialog.FileName);
 							for (int i = 0; i < this.Logs.Items.Count; i++)
@@ -265,7 +255,7 @@ namespace PS3.PROXi.GUI
 					}
 					catch (Exception ex)
 					{
-						MessageBox.Show(Convert.ToString(ex.Message));
+						MessageBox.Show(ex.Message);
 					}
 				}
 			}
@@ -274,8 +264,7 @@ namespace PS3.PROXi.GUI
 		private void Form1_Closing(object sender, CancelEventArgs e)
 		{
 			this.savecfg();
-			bool flag = File.Exists(Application.StartupPath + @"\mods.xml");
-			if (flag)
+			if (File.Exists(Application.StartupPath + @"\mods.xml"))
 			{
 				FileInfo fileInfo = new FileInfo(Application.StartupPath + @"\mods.xml");
 				fileInfo.Delete();
@@ -301,13 +290,11 @@ namespace PS3.PROXi.GUI
 			this.checkBox2.Checked = Properties.Settings.Default.exporttime;
 			// Autoload starts the listener before Client.bin is read, so a bad address or port
 			// throws here before the table is set up.
-			bool @checked = this.chkload.Checked;
-			if (@checked)
+			if (this.chkload.Checked)
 			{
 				this.BtnStart_Click(sender, e);
 			}
-			bool flag = !File.Exists(Application.StartupPath + @"\Client.bin");
-			if (!flag)
+			if (File.Exists(Application.StartupPath + @"\Client.bin"))
 			{
 				this.dataSetpart.ReadXml(Application.StartupPath + @"\Client.bin");
 				for (int i = 0; i < this.dataSetpart.Tables[0].Rows.Count; i++)
@@ -829,8 +816,7 @@ namespace PS3.PROXi.GUI
 		/// </summary>
 		private void notifyIcon_DoubleClick(object sender, MouseEventArgs e)
 		{
-			bool visible = base.Visible;
-			if (visible)
+			if (base.Visible)
 			{
 				this.Hide();
 				this.notifyIcon.Visible = true;
@@ -844,8 +830,7 @@ namespace PS3.PROXi.GUI
 
 		private void openURLToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			bool flag = this.Logs.SelectedItem == null;
-			if (!flag)
+			if (this.Logs.SelectedItem != null)
 			{
 				try
 				{
@@ -855,7 +840,7 @@ namespace PS3.PROXi.GUI
 				}
 				catch (Exception ex)
 				{
-					MessageBox.Show(Convert.ToString(ex.Message));
+					MessageBox.Show(ex.Message);
 				}
 			}
 		}
@@ -880,8 +865,7 @@ namespace PS3.PROXi.GUI
 
 		private void contextMenuStrip_SHOW_Click(object sender, EventArgs e)
 		{
-			bool visible = base.Visible;
-			if (visible)
+			if (base.Visible)
 			{
 				this.ShowForme.Text = "Cacher le Wsrv";
 				this.Hide();
