@@ -130,7 +130,7 @@ namespace Program.Tests
             Assert.EndsWith("] [file not catched] http://host/b.txt", logs.Items[1].ToString());
             Assert.Equal(1L, form.replaced);
             Assert.Equal(2L, form.notreplaced);
-            Call("undatetimer_Tick");
+            Call("updateTimer_Tick");
             Assert.Equal("2", Get<Label>("lblnotprocess").Text);
             Assert.Equal("1", Get<Label>("lblprocess").Text);
             Assert.Equal("Processed : 1  Not Processed : 2", Get<NotifyIcon>("notifyIcon").Text);

@@ -273,7 +273,7 @@ namespace PS3.PROXi.GUI
 
 		private void byModuleListLoad_Load(object sender, EventArgs e)
 		{
-			this.doubleclicComment.Start();
+			this.updateTimer.Start();
 			this.timeChangeText.Start();
 			// Log is handed to HttpListener as a callback, and this lets it update Logs and the
 			// counters without Invoke if it runs off the UI thread.
@@ -367,7 +367,7 @@ namespace PS3.PROXi.GUI
 			this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
 			this.CopyTSMI1 = new System.Windows.Forms.ToolStripMenuItem();
 			this.Stop_Start_TSMI = new System.Windows.Forms.ToolStripMenuItem();
-			this.doubleclicComment = new System.Windows.Forms.Timer(this.components);
+			this.updateTimer = new System.Windows.Forms.Timer(this.components);
 			this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
 			this.Column3 = new System.Windows.Forms.DataGridViewButtonColumn();
@@ -685,7 +685,7 @@ namespace PS3.PROXi.GUI
 			this.Stop_Start_TSMI.Name = "Stop_Start_TSMI";
 			this.Stop_Start_TSMI.Size = new System.Drawing.Size(103, 22);
 			this.Stop_Start_TSMI.Text = "Start";
-			this.doubleclicComment.Tick += new System.EventHandler(this.undatetimer_Tick);
+			this.updateTimer.Tick += new System.EventHandler(this.updateTimer_Tick);
 			this.Column1.HeaderText = "Fichier";
 			this.Column1.Name = "Column1";
 			this.Column2.HeaderText = "Taille";
@@ -763,7 +763,7 @@ namespace PS3.PROXi.GUI
 			this.tvcCol2.Name = "tvcCol2";
 			this.tvcCol2.ReadOnly = true;
 			this.timeChangeText.Interval = 1000;
-			this.timeChangeText.Tick += new System.EventHandler(this.timer1_Tick);
+			this.timeChangeText.Tick += new System.EventHandler(this.timeChangeText_Tick);
 			this.Firstlaunch.Enabled = true;
 			this.Firstlaunch.Interval = 50;
 			this.Firstlaunch.Tick += new System.EventHandler(this.Firstlaunch_Tick);
@@ -885,7 +885,7 @@ namespace PS3.PROXi.GUI
 		/// <summary>
 		/// Each tick shows the counters in the labels; Load starts them from the stored totals.
 		/// </summary>
-		private void undatetimer_Tick(object sender, EventArgs e)
+		private void updateTimer_Tick(object sender, EventArgs e)
 		{
 			this.lblnotprocess.Text = this.notreplaced.ToString();
 			this.lblprocess.Text = this.replaced.ToString();
@@ -898,7 +898,7 @@ namespace PS3.PROXi.GUI
 		/// Lists the files of the folder named inside "dev_hdd0(exple)" and sums their sizes in KB,
 		/// truncated (1500 bytes gives 1). Any failure is swallowed and leaves the grid empty.
 		/// </summary>
-		private void timer1_Tick(object sender, EventArgs e)
+		private void timeChangeText_Tick(object sender, EventArgs e)
 		{
 			this.fileweightmax = 0;
 			try
@@ -1053,7 +1053,7 @@ namespace PS3.PROXi.GUI
 
 		private TextBox txtip;
 
-		private Timer doubleclicComment;
+		private Timer updateTimer;
 
 		private ToolStripMenuItem EXPORT_CSV;
 
