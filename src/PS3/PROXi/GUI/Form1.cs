@@ -166,9 +166,16 @@ namespace PS3.PROXi.GUI
 			{
 				return;
 			}
-			string Item = this.Logs.SelectedItem.ToString();
-			string text = Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0];
+			string text = Form1.EntryUrl(this.Logs.SelectedItem.ToString());
 			System.Windows.Forms.Clipboard.SetText(text);
+		}
+
+		/// <summary>
+		/// The URL of a log entry: the text after its last "] ", up to the first space.
+		/// </summary>
+		private static string EntryUrl(string entry)
+		{
+			return entry.Substring(entry.LastIndexOf("] ") + 2).Split(' ')[0];
 		}
 
 		protected override void Dispose(bool disposing)
@@ -196,7 +203,7 @@ namespace PS3.PROXi.GUI
 		private void EXPORT_CSV_Click(object sender, EventArgs e)
 		{
 			// checkBox2 (exporttime) writes whole lines. When unchecked, only the URL of each line
-			// is written: the text after its last "] ", up to the first space.
+			// (EntryUrl) is written.
 			if (!this.checkBox2.Checked)
 			{
 				if (this.Logs.Items.Count == 0)
@@ -217,8 +224,7 @@ namespace PS3.PROXi.GUI
 							StreamWriter streamWriter2 = new StreamWriter(saveFileDialog2.FileName);
 							for (int i = 0; i < this.Logs.Items.Count; i++)
 							{
-								string Item = Convert.ToString(this.Logs.Items[i]);
-								streamWriter2.WriteLine(Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0]);
+								streamWriter2.WriteLine(Form1.EntryUrl(Convert.ToString(this.Logs.Items[i])));
 							}
 							streamWriter2.Close();
 						}
@@ -834,8 +840,7 @@ namespace PS3.PROXi.GUI
 			{
 				try
 				{
-					string Item = this.Logs.SelectedItem.ToString();
-					string text = Item.Substring(Item.LastIndexOf("] ") + 2).Split(' ')[0];
+					string text = Form1.EntryUrl(this.Logs.SelectedItem.ToString());
 					Process.Start(text);
 				}
 				catch (Exception ex)
