@@ -161,6 +161,8 @@ namespace Program.Tests
             string answer = Get("/dir/game.ext");
             Assert.StartsWith("HTTP/1.1 200", answer);
             Assert.EndsWith("\r\n\r\nlocal bytes", answer);
+            // The proxy logs the request after it starts sending, so the log may come after the close.
+            SpinWait.SpinUntil(() => { lock (logged) return logged.Count > 0; }, 5000);
             Assert.Equal(Url("/dir/game.ext"), logged[0][0]);
             Assert.Equal("local bytes", File.ReadAllText(logged[0][1]));
             Assert.False(File.Exists(Base + "List/redirectlog.txt"));
