@@ -226,8 +226,7 @@ namespace PS3.PROXi.Http
                     File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + @"\List\downloadlog.txt", RequestedURL + System.Environment.NewLine);
                     string matchedEntry = string.Empty;
                     string fileNamePrefix = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
-                    string fileName = requestUrl.Substring(requestUrl.LastIndexOf("/") + 1);
-                    fileName = fileName.ToUpper();
+                    string fileName = fileNamePrefix.ToUpper();
                     string[] redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
                     for (int fi = 0; fi < redirectLines.Length; fi++)
                     {
@@ -240,7 +239,6 @@ namespace PS3.PROXi.Http
 
                     string matchedTail = fileName.Substring(fileName.LastIndexOf(matchedEntry));
                     fileNamePrefix = fileNamePrefix.ToUpper().Replace(matchedTail.ToUpper(), "");
-                    redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
                     for (int fu = 0; fu < redirectLines.Length; fu++)
                     {
                         String line = redirectLines[fu];
@@ -282,7 +280,6 @@ namespace PS3.PROXi.Http
                     else
                     {
                         bool endFlag = false;
-                        redirectLines = File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + @"\List\redirect.txt");
                         for (int j = 0; j < redirectLines.Length; j++)
                         {
                             String line = redirectLines[j];
